@@ -176,7 +176,7 @@ namespace InstallerHelper
 		/// </summary>
 		/// <param name="path">作成するbatファイルのパス</param>
 		/// <param name="content">ファイルの内容</param>
-		private static void CreateBatchFileWithDirectory(string path, string content)
+		internal static void CreateBatchFileWithDirectory(string path, string content)
 		{
 			// 念のためディレクトリも存在しなければ再帰的に作成
 			string dirPath = Path.GetDirectoryName(path);
@@ -423,9 +423,8 @@ namespace InstallerHelper
 
 				// OS に応じた DS フォルダー名を求める
 				string dsDirName = "intel_a";
-				// GetDirectoryName returns the full parent path, not a folder name, so this
-				// comparison with "intel_a" does not match and "win_b64" is chosen.
-				string checkDirName = Path.GetDirectoryName(catiaInstallDir);
+				// The last folder name of the install root is the OS folder, "intel_a" or "win_b64".
+				string checkDirName = Path.GetFileName(catiaInstallDir);
 				if (!checkDirName.Equals("intel_a", StringComparison.InvariantCultureIgnoreCase))
 				{
 					dsDirName = "win_b64";
