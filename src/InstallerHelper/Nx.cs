@@ -47,7 +47,7 @@ namespace InstallerHelper
 				lines.Add(pluginFolder);
 			}
 
-			Common.CreateBatchFileWithDirectory(Path.Combine(applicationDataPath, "NX", version, "custom_dirs.dat"), string.Join(Environment.NewLine, lines));
+			Common.CreateBatchFileWithDirectory(CustomDatPath(applicationDataPath, version), string.Join(Environment.NewLine, lines));
 			return true;
 		}
 
@@ -63,9 +63,17 @@ namespace InstallerHelper
 			string batPath = StartNxBatchPath(applicationDataPath, version);
 			Common.CreateBatchFileWithDirectory(batPath, string.Join(Environment.NewLine,
 				"@echo off",
-				"set UGII_CUSTOM_DIRECTORY_FILE=" + Path.Combine(applicationDataPath, "NX", version, "custom_dirs.dat"),
+				"set UGII_CUSTOM_DIRECTORY_FILE=" + CustomDatPath(applicationDataPath, version),
 				string.Format("start \"\" \"{0}\" %*", Path.Combine(cadInstallPath, "UGII", "ugraf.exe"))));
 			return batPath;
+		}
+
+		/// <summary>
+		/// 作成するcustom_dirs.datのパス。起動batファイルと同じフォルダに置く
+		/// </summary>
+		private static string CustomDatPath(string applicationDataPath, string version)
+		{
+			return Path.Combine(Path.GetDirectoryName(StartNxBatchPath(applicationDataPath, version)), "custom_dirs.dat");
 		}
 
 		/// <summary>
