@@ -4,10 +4,12 @@ namespace IWshRuntimeLibrary
 {
 	/// <summary>
 	/// Hand-written COM import of the Windows Script Host shell interface; only the members called
-	/// are declared, and the Guid must match the registered interface or the cast fails.
+	/// are declared, and the Guid must match the registered interface or the cast fails. Both
+	/// interfaces are called through IDispatch by DispId, so the members left out shift nothing.
 	/// </summary>
 	[System.Runtime.InteropServices.ComImport]
 	[System.Runtime.InteropServices.Guid("F935DC21-1CF0-11D0-ADB9-00C04FD58A0B")]
+	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IWshShell
 	{
 		/// <summary>
@@ -25,6 +27,7 @@ namespace IWshRuntimeLibrary
 	[System.Reflection.DefaultMember("FullName")]
 	[System.Runtime.InteropServices.ComImport]
 	[System.Runtime.InteropServices.Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B")]
+	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IWshShortcut
 	{
 		[System.Runtime.InteropServices.DispId(0)]

@@ -30,6 +30,7 @@ namespace InstallerHelper
             // A missing or empty Location means no usable installation, so callers get null rather
             // than an object with an empty directory.
             var location = adc.GetValue("Location") as string;
+            adc.Close();
             if (string.IsNullOrEmpty(location)) return null;
 
             return new AdcInstallation(location);

@@ -117,6 +117,7 @@ namespace InstallerHelper
             if (detailFrag != null)
             {
                 string useAsfalisFeature = detailFrag.GetValue("UseAsfalisFeature") as string;
+                detailFrag.Close();
                 if (useAsfalisFeature != null)
                 {
                     // Only the exact string "1" enables the feature; any other string value
@@ -131,6 +132,7 @@ namespace InstallerHelper
                 if (detailFragLM != null)
                 {
                     string useAsfalisFeature = detailFragLM.GetValue("UseAsfalisFeature") as string;
+                    detailFragLM.Close();
                     if (useAsfalisFeature != null)
                     {
                         installation.IsAsfalisFeatureEnabled = ("1" == useAsfalisFeature) ? true : false;
@@ -148,7 +150,10 @@ namespace InstallerHelper
             RegistryKey adt = Registry.LocalMachine.OpenSubKey(TargetSoftwareKey);
             if (adt != null)
             {
-                return CreateAdtInstallation(adt);
+                using (adt)
+                {
+                    return CreateAdtInstallation(adt);
+                }
             }
             return null;
         }

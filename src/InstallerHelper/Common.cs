@@ -208,8 +208,9 @@ namespace InstallerHelper
 		{
 			var environmentfile = Path.Combine(pluginFolder, UserEnvironmentBatFileName);
 			// A missing file returns null, not an empty string, so callers can tell absent from
-			// empty.
-			return File.Exists(environmentfile) ? File.ReadAllText(environmentfile) : null;
+			// empty. The file is read in the console encoding that CreateBatchFileWithDirectory
+			// writes it in.
+			return File.Exists(environmentfile) ? File.ReadAllText(environmentfile, Console.OutputEncoding) : null;
 		}
 
 		/// <summary>

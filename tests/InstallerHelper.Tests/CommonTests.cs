@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Xunit;
 
 namespace InstallerHelper.Tests
@@ -56,6 +57,20 @@ namespace InstallerHelper.Tests
 			Common.WriteUserEnvironment(TempDir, "set A=1");
 
 			Assert.Equal("set A=1", Common.ReadUserEnvironment(TempDir));
+
+			// The file is written in the console's encoding, so it is read back in it.
+			Encoding consoleEncoding = Console.OutputEncoding;
+			try
+			{
+				Console.OutputEncoding = Encoding.GetEncoding(1252);
+				Common.WriteUserEnvironment(TempDir, "set NAME=Müller");
+
+				Assert.Equal("set NAME=Müller", Common.ReadUserEnvironment(TempDir));
+			}
+			finally
+			{
+				Console.OutputEncoding = consoleEncoding;
+			}
 		}
 
 		[Fact]
