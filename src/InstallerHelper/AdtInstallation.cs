@@ -38,7 +38,7 @@ namespace InstallerHelper
             }
         }
         public static string Application { get; private set; } = ApplicationDefault;
-        private static string TargetSoftwareKeyWithtoutVersion
+        private static string TargetSoftwareKeyWithoutVersion
         {
             get
             {
@@ -52,8 +52,8 @@ namespace InstallerHelper
                 // The version segment is appended only when a non-default application was passed
                 // to Initialize; the default application key is never versioned.
                 return !string.IsNullOrEmpty(Version) && _modifyProductInfo
-                    ? TargetSoftwareKeyWithtoutVersion + @"\" + Version
-                    : TargetSoftwareKeyWithtoutVersion;
+                    ? TargetSoftwareKeyWithoutVersion + @"\" + Version
+                    : TargetSoftwareKeyWithoutVersion;
             }
         }
         public static string Version { get; private set; }
@@ -113,29 +113,29 @@ namespace InstallerHelper
             bool isDetected = false;
             // The current-user flag wins; the machine-wide flag is read only when no current-user
             // string value exists.
-            RegistryKey detailFrag = Registry.CurrentUser.OpenSubKey(string.Format(@"SOFTWARE\Elysium\{0}\Flags", installation.ProductName));
-            if (detailFrag != null)
+            RegistryKey detailFlag = Registry.CurrentUser.OpenSubKey(string.Format(@"SOFTWARE\Elysium\{0}\Flags", installation.ProductName));
+            if (detailFlag != null)
             {
-                string useAsfalisFeature = detailFrag.GetValue("UseAsfalisFeature") as string;
-                detailFrag.Close();
+                string useAsfalisFeature = detailFlag.GetValue("UseAsfalisFeature") as string;
+                detailFlag.Close();
                 if (useAsfalisFeature != null)
                 {
                     // Only the exact string "1" enables the feature; any other string value
                     // disables it.
-                    installation.IsAsfalisFeatureEnabled = ("1" == useAsfalisFeature) ? true : false;
+                    installation.IsAsfalisFeatureEnabled = "1" == useAsfalisFeature;
                     isDetected = true;
                 }
             }
             if (!isDetected)
             {
-                RegistryKey detailFragLM = Registry.LocalMachine.OpenSubKey(string.Format(@"SOFTWARE\Elysium\{0}\Flags", installation.ProductName));
-                if (detailFragLM != null)
+                RegistryKey detailFlagLM = Registry.LocalMachine.OpenSubKey(string.Format(@"SOFTWARE\Elysium\{0}\Flags", installation.ProductName));
+                if (detailFlagLM != null)
                 {
-                    string useAsfalisFeature = detailFragLM.GetValue("UseAsfalisFeature") as string;
-                    detailFragLM.Close();
+                    string useAsfalisFeature = detailFlagLM.GetValue("UseAsfalisFeature") as string;
+                    detailFlagLM.Close();
                     if (useAsfalisFeature != null)
                     {
-                        installation.IsAsfalisFeatureEnabled = ("1" == useAsfalisFeature) ? true : false;
+                        installation.IsAsfalisFeatureEnabled = "1" == useAsfalisFeature;
                     }
                 }
             }
