@@ -81,7 +81,7 @@ namespace InstallerHelper
                         }
                     }
                 }
-            } catch (Exception e)
+            } catch (Exception)
             {
                 return "";
             }
@@ -104,7 +104,7 @@ namespace InstallerHelper
         /// <returns>取得期待した値。取得出来なかった場合は、空文字。</returns>
         private static string GetLatestAtsRegistryValue(string registryKey)
         {
-            string regKey = string.Format(@"SOFTWARE\Elysium\TransServer\Installations");
+            string regKey = @"SOFTWARE\Elysium\TransServer\Installations";
             try
             {
                 using (RegistryKey installations = Registry.LocalMachine.OpenSubKey(regKey))
@@ -125,7 +125,7 @@ namespace InstallerHelper
                         }
                     }
                 }
-            } catch(Exception e)
+            } catch(Exception)
             {
                 return "";
             }

@@ -63,7 +63,7 @@ namespace InstallerHelper
                 var iniFile = Path.Combine(InstallDir, @"config\DesktopController.ini");
                 if (File.Exists(iniFile))
                 {
-                    var lines = File.ReadAllLines(@iniFile);
+                    var lines = File.ReadAllLines(iniFile);
                     foreach (var line in lines)
                     {
                         if (line.StartsWith("ScenarioFolder="))
