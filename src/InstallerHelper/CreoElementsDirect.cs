@@ -15,11 +15,11 @@ namespace InstallerHelper
 		{
 			try
 			{
-				using (RegistryKey pfe = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\CoCreate\SolidDesigner"))
+				using (RegistryKey solidDesigner = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\CoCreate\SolidDesigner"))
 				{
-					if (pfe != null)
+					if (solidDesigner != null)
 					{
-						string[] subKeyNames = pfe.GetSubKeyNames();
+						string[] subKeyNames = solidDesigner.GetSubKeyNames();
 						foreach (string subKeyName in subKeyNames)
 						{
 							// The trailing dot stops "20" from matching a "200." key.

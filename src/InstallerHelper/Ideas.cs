@@ -15,36 +15,36 @@ namespace InstallerHelper
 		{
 			try
 			{
-				var keyFormats = new List<string>();
-				keyFormats.Add(@"Siemens Corp.");
-				keyFormats.Add(@"UGS Corp.");
+				var vendors = new List<string>();
+				vendors.Add(@"Siemens Corp.");
+				vendors.Add(@"UGS Corp.");
 
-				foreach (var keyFormat in keyFormats)
+				foreach (var vendor in vendors)
 				{
-					var internalVersions = new List<string>();
-					internalVersions.Add(@"NX I-deas");
-					internalVersions.Add(@"I-DEAS NX Series");
+					var productNames = new List<string>();
+					productNames.Add(@"NX I-deas");
+					productNames.Add(@"I-DEAS NX Series");
 
-					foreach (var internalVersion in internalVersions)
+					foreach (var productName in productNames)
 					{
-						var appVersions = new List<string>();
-						appVersions.Add(@"SOFTWARE\Wow6432Node\");
-						appVersions.Add(@"SOFTWARE\");
+						var softwareKeys = new List<string>();
+						softwareKeys.Add(@"SOFTWARE\Wow6432Node\");
+						softwareKeys.Add(@"SOFTWARE\");
 
-						foreach (var appVersion in appVersions)
+						foreach (var softwareKey in softwareKeys)
 						{
 							// The Wow6432Node path is tried before the native one for each vendor
 							// and product name, and the first default value found is used.
-							var pfeWPath = string.Format(@"{0}\{1}\{2}", appVersion, keyFormat, internalVersion);
-							using (RegistryKey pfeW = Registry.LocalMachine.OpenSubKey(pfeWPath))
+							var productKeyPath = string.Format(@"{0}\{1}\{2}", softwareKey, vendor, productName);
+							using (RegistryKey productKey = Registry.LocalMachine.OpenSubKey(productKeyPath))
 							{
-								if (pfeW != null)
+								if (productKey != null)
 								{
-									using (RegistryKey options = pfeW.OpenSubKey(version))
+									using (RegistryKey versionKey = productKey.OpenSubKey(version))
 									{
-										if (options != null)
+										if (versionKey != null)
 										{
-											string dir = options.GetValue(null) as string;
+											string dir = versionKey.GetValue(null) as string;
 											if (dir != null)
 											{
 												// The trailing backslash is removed so callers can

@@ -14,22 +14,22 @@ namespace InstallerHelper
 		{
 			try
 			{
-				using (RegistryKey akey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Autodesk\Inventor"))
+				using (RegistryKey inventor = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Autodesk\Inventor"))
 				{
-					if (akey != null)
+					if (inventor != null)
 					{
-						string[] akeyNames = akey.GetSubKeyNames();
-						foreach (string akeyName in akeyNames)
+						string[] subKeyNames = inventor.GetSubKeyNames();
+						foreach (string subKeyName in subKeyNames)
 						{
 							// Contains is used, so a converted version of 1 also matches
 							// RegistryVersion10 and similar keys.
-							if (akeyName.Contains(string.Format("RegistryVersion{0}", GetInternalVersion(version))))
+							if (subKeyName.Contains(string.Format("RegistryVersion{0}", GetInternalVersion(version))))
 							{
-								string loc = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Autodesk\Inventor\" + akeyName, "Location", "");
+								string location = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Autodesk\Inventor\" + subKeyName, "Location", "");
 
-								if (!string.IsNullOrEmpty(loc))
+								if (!string.IsNullOrEmpty(location))
 								{
-									return loc;
+									return location;
 								}
 							}
 						}
