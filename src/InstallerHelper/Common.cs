@@ -413,14 +413,13 @@ namespace InstallerHelper
 					return null;
 				}
 
-				// OrigenalEnvファイルのパスの取得
+				// OriginalEnvファイルのパスの取得
 				string originalEnvFilePath;
 				configurationParameterDictionary.TryGetValue("OriginalEnvFilePath", out originalEnvFilePath);
 
 				// CATIA のインストールパスを求める
-				string catiaBinDir = cadInstallPath;
 				// The CATIA install root is two levels above the bin folder passed in.
-				string catiaInstallDir = Path.GetFullPath(Path.Combine(catiaBinDir, @"..\.."));
+				string catiaInstallDir = Path.GetFullPath(Path.Combine(cadInstallPath, @"..\.."));
 
 				// OS に応じた DS フォルダー名を求める
 				string dsDirName = "intel_a";
@@ -455,7 +454,7 @@ namespace InstallerHelper
 					return null;
 				}
 
-				// OrigenalEnvファイルのパスの取得
+				// OriginalEnvファイルのパスの取得
 				string originalEnvFilePath;
 				configurationParameterDictionary.TryGetValue("OriginalEnvFilePath", out originalEnvFilePath);
 
@@ -497,8 +496,7 @@ namespace InstallerHelper
 			}
 			else if (shortProductName.StartsWith("3D-SUITE"))
 			{
-				var connector = "-";
-				return versionDisplayString + " " + connector + " " + shortProductName;
+				return versionDisplayString + " - " + shortProductName;
 			}
 			else
 			{
